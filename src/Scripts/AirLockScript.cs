@@ -1,0 +1,22 @@
+using System.Threading.Tasks;
+using UnityEngine;
+
+public class AirLockScript : MonoBehaviour
+{
+    int milliseconds = 1000;
+    public DoorTrigger DoorA;
+    public DoorTrigger DoorB;
+    public GameObject CycleAirLock;
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+    // Update is called once per frame
+    async void FixedUpdate()
+    {
+        if(Input.GetKeyDown(KeyCode.F)==true)
+        {
+            await Task.Delay(milliseconds * 2);
+        }
+    }
+}
