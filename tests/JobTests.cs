@@ -156,6 +156,14 @@ public class JobTests
     }
 
     [Fact]
+    public void AirlockHoldsTheDoorsShutForTheCycle()
+    {
+        var output = Play("click Multiplayer", "click Host", "axis Vertical 1", "run 40", "axis Vertical 0", "run 30", "show",
+            "press F", "run 50", "show", "run 1", "show", "run 60", "show");
+        Assert.Equal(new[] { "Open=True", "Open=False", "Open=False", "Open=True" }, LastWords(output, "DoorA1"));
+    }
+
+    [Fact]
     public void FieldOfViewFansRaysThatStopAtTheWall()
     {
         string mesh = Shown(Play("show"), "FieldOfView")[0].Split("mesh=")[1];

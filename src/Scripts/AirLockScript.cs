@@ -16,7 +16,9 @@ public class AirLockScript : MonoBehaviour
     {
         if(Input.GetKeyDown(KeyCode.F)==true)
         {
+            DoorA.AirDoorlock = DoorB.AirDoorlock = true;
             await Task.Delay(milliseconds * 2);
+            DoorA.AirDoorlock = DoorB.AirDoorlock = false;
         }
     }
 }

@@ -24,13 +24,13 @@ public class DoorTrigger : MonoBehaviour
 
     void Update()
     {
-        if (toggle1 == true && isNear == false && Doorlock == false)
+        if (toggle1 == true && isNear == false && Doorlock == false && AirDoorlock == false)
         {
             door.CloseDoor();
             door2.CloseDoor();
             toggle1= false;
         }
-        else if (toggle1 == false && isNear == true && Doorlock == false)
+        else if (toggle1 == false && isNear == true && Doorlock == false && AirDoorlock == false)
         {
             door.OpenDoor();
             door2.OpenDoor();
