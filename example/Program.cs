@@ -58,7 +58,10 @@ public static class Program
                 {
                     Console.WriteLine(rest + " is hidden");
                 }
-                button?.onClick.Invoke();
+                else
+                {
+                    button.onClick.Invoke();
+                }
                 break;
             case "slider" when float.TryParse(rest, out float dragged):
                 slider.value = dragged;
