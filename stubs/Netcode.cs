@@ -27,24 +27,36 @@ namespace Unity.Netcode
 
         void Awake() => Singleton = this;
 
-        public bool StartServer() => Begin(true, false, false);
-        public bool StartHost() => Begin(true, true, true) && Spawn(true, 0);
-        public bool StartClient() => Begin(false, false, true) && Spawn(true, 1);
+        public bool StartServer()
+        {
+            SetMode(true, false, false);
+            return true;
+        }
+
+        public bool StartHost()
+        {
+            SetMode(true, true, true);
+            Spawn(true, 0);
+            return true;
+        }
+
+        public bool StartClient()
+        {
+            SetMode(false, false, true);
+            Spawn(true, 1);
+            return true;
+        }
 
         public void Shutdown()
         {
             Spawn(false, 0);
-            Begin(false, false, false);
+            SetMode(false, false, false);
         }
 
-        bool Begin(bool server, bool host, bool client)
-        {
-            (IsServer, IsHost, IsClient) = (server, host, client);
-            return true;
-        }
+        void SetMode(bool server, bool host, bool client) => (IsServer, IsHost, IsClient) = (server, host, client);
 
         // Activates the player, or deactivates it, and gives each NetworkBehaviour on it and its children to the local client.
-        bool Spawn(bool spawned, ulong clientId)
+        void Spawn(bool spawned, ulong clientId)
         {
             PlayerPrefab.SetActive(spawned);
             var player = Scene.objects.Where(o => IsUnder(o.transform, PlayerPrefab.transform));
@@ -57,7 +69,6 @@ namespace Unity.Netcode
                     behaviour.OnNetworkSpawn();
                 }
             }
-            return true;
         }
 
         static bool IsUnder(Transform transform, Transform root) =>

@@ -221,8 +221,10 @@ namespace UnityEngine
         internal static void Clear()
         {
             axes.Clear();
-            NextFrame();
-            NextFrame();
+            pressed.Clear();
+            released.Clear();
+            down.Clear();
+            up.Clear();
         }
     }
 }
