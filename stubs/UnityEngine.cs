@@ -190,6 +190,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Scene.FrameSeconds;
+        public static float fixedDeltaTime => Scene.FrameSeconds;
     }
 
     public static class Application

@@ -12,7 +12,7 @@ public class AirLockScript : MonoBehaviour
     {
     }
     // Update is called once per frame
-    async void FixedUpdate()
+    async void Update()
     {
         if(Input.GetKeyDown(KeyCode.F)==true)
         {

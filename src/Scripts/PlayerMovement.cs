@@ -68,7 +68,7 @@ public class PlayerMovement : NetworkBehaviour
             sSprite.transform.localRotation = Quaternion.Euler(0, 0, 0);
 
         }
-        rb.velocity = (movementDirection * movementSpeed*ssm) * Time.deltaTime;
+        rb.velocity = (movementDirection * movementSpeed*ssm) * Time.fixedDeltaTime;
         if(Input.GetKeyDown(KeyCode.LeftShift)==true&&stamina>=1)
         {
             ssm = sprintSpeedMultiplier;

@@ -13,12 +13,12 @@ public class VentTrigger : MonoBehaviour
 
     void Update()
     {
-        if (toggle1 == true && isNear == false && Ventlock == false)
+        if (toggle1 == true && isNear == false && Ventlock == false && AirDoorlock == false)
         {
             Vent.VentOff();
             toggle1 = false;
         }
-        else if (toggle1 == false && isNear == true && Ventlock == false)
+        else if (toggle1 == false && isNear == true && Ventlock == false && AirDoorlock == false)
         {
             Vent.VentOn();
             toggle1 = true;
