@@ -33,11 +33,11 @@ public class BackgroundVisual : MonoBehaviour
             PlayBackAnim(frame6, frame1);
         }
     }
-    void PlayBackAnim(Sprite spriteCall1, Sprite spriteCall2)
+    void PlayBackAnim(Sprite shownFrame, Sprite nextFrame)
     {
-        if(spriteRenderer.sprite == spriteCall1)
+        if(spriteRenderer.sprite == shownFrame)
         {
-            spriteRenderer.sprite= spriteCall2;
+            spriteRenderer.sprite= nextFrame;
         }
     }
 }
