@@ -27,13 +27,13 @@ public class MenuBehaviourScript : MonoBehaviour
 
     }
 
-  void MenuMover(GameObject go2, Rigidbody2D rb2, float xFrames, float yFrames, int seconds, float constraintX1, float newX, float newY)
+  void MenuMover(GameObject background, Rigidbody2D backgroundBody, float xDistance, float yDistance, int seconds, float constraintX, float newX, float newY)
     {
-        movementDirection = new Vector2(xFrames, yFrames);
-        rb2.velocity = movementDirection / seconds;
-        if (rb2.position.x < constraintX1)
+        movementDirection = new Vector2(xDistance, yDistance);
+        backgroundBody.velocity = movementDirection / seconds;
+        if (backgroundBody.position.x < constraintX)
         {
-            go2.transform.position = new Vector3(newX, newY, 0);
+            background.transform.position = new Vector3(newX, newY, 0);
         } 
     }
     // Update is called once per frame
